@@ -1,0 +1,8 @@
+using UnityEngine;
+using UnityEngine.UI;
+
+public class UI_TimeRewind_Price : MonoBehaviour {
+
+	void Start () {
+	}
+}
