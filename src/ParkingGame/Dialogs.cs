@@ -10,6 +10,18 @@ namespace ParkingGame
     /// </summary>
     public class Dialogs : MonoBehaviour
     {
+        /// <summary>
+        /// The game scene's dialogs, as indexes into its dialogs array.
+        /// </summary>
+        public enum DialogType
+        {
+            PRE_CRASH,
+            TRY_AGAIN,
+            LEVEL_COMPLETED,
+            PAUSE,
+            FREEZE_INVINSIBLE_MODE
+        }
+
         public GameObject dialogsHolder;
 
         [Header("Dialogs")]

@@ -1,0 +1,8 @@
+namespace ParkingGame
+{
+    public enum MaxStars
+    {
+        TWO = 2,
+        THREE = 3
+    }
+}

@@ -1,0 +1,7 @@
+namespace ParkingGame
+{
+    public enum SteeringType
+    {
+        Default = 0
+    }
+}

@@ -1,0 +1,7 @@
+namespace ParkingGame
+{
+    public enum Vehicle
+    {
+        Car1 = 0
+    }
+}
