@@ -1,3 +1,4 @@
+using System;
 using System.IO;
 using System.Net;
 using System.Net.Http;
@@ -21,7 +22,7 @@ namespace ParkingTests
 
         protected GameTest()
         {
-            host = new Host(Path.Combine(Path.GetTempPath(), "parking-tests-prefs.txt"));
+            host = new Host(Path.Combine(AppContext.BaseDirectory, "playerprefs.txt"));
             PlayerPrefs.DeleteAll();
             Advertisement.ready = true;
             HouseAd.isReady = false;
