@@ -50,7 +50,7 @@ namespace ParkingGame
                 SaveSystem.SetLevelCompleted(StaticHelper.instance.currentLevel);
             }
 
-            EventManager.Trigger("RefreshCoins");
+            SaveSystem.AddPoints(pointDifference, true);
             GetComponent<Text>().text = "" + pointDifference;
         }
     } // Завершение класса
