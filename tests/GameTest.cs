@@ -40,11 +40,15 @@ namespace ParkingTests
             return output;
         }
 
-        /// <summary>From the Start scene through the Garage to the given level in the Game scene.</summary>
+        /// <summary>From the Start scene through the Garage (its vehicle unlocked) to the given level in the Game scene.</summary>
         protected string PlayLevel(int level)
         {
-            SaveSystem.SetSelectedLevel(level);
-            return Run("wait 0.7", "click Play", "wait 0.1", "click Level" + (level % 5 + 1), "wait 0.3", "show");
+            SaveSystem.UnlockVehicle(level / 5);
+            SaveSystem.SetLevelUnlocked(level);
+            Run("wait 0.7");
+            for (int i = 0; i < level / 5; i++)
+                Run("click Next");
+            return Run("click Play", "wait 0.1", "click Level" + (level % 5 + 1), "wait 0.3", "show");
         }
     }
 }
