@@ -24,6 +24,7 @@ namespace ParkingExample
         {
             PlayerPrefs.FilePath = playerPrefsFile;
             Application.identifier = "com.example.parking";
+            Engine.quitRequested = false;
             Engine.RegisterScene("Start", StartScene.Build);
             Engine.RegisterScene("Garage", GarageScene.Build);
             Engine.RegisterScene("Missions", MissionsScene.Build);
