@@ -97,8 +97,8 @@ namespace ParkingGame
             if (RemoteSettings.showHouseAd == 1)
             {
                 // The counter rises only when the ad is actually shown, so failed attempts do not
-                // use up the cap.
-                if(RemoteSettings.houseAdShowTimesCounter < RemoteSettings.houseAdShowTimesMax)
+                // use up the cap. forceShow (the exit ad) passes the cap.
+                if(forceShow || RemoteSettings.houseAdShowTimesCounter < RemoteSettings.houseAdShowTimesMax)
                 {
                     if (isReady)
                     {
