@@ -20,7 +20,7 @@ namespace DG.Tweening
         public void Goto(float to, bool andPlay = false)
         {
             position = to;
-            playing |= andPlay;
+            playing = andPlay;
         }
     }
 }
@@ -82,22 +82,27 @@ namespace SWS
             return length;
         }
 
-        /// <summary>Stands at the tween's distance along the path, facing along it.</summary>
+        /// <summary>
+        /// Stands at the tween's distance along the path, facing a point half a unit further on,
+        /// so it turns through corners as on a curved path.
+        /// </summary>
         private void Place()
         {
-            float distance = tween.position % tween.duration * speed;
+            float length = tween.duration * speed, distance = tween.position % tween.duration * speed;
+            transform.position = Point(distance);
+            Vector3 direction = Point((distance + 0.5f) % length) - transform.position;
+            transform.rotation = Quaternion.Euler(0, System.MathF.Atan2(direction.x, direction.z) * 180f / System.MathF.PI, 0);
+        }
+
+        private Vector3 Point(float distance)
+        {
             Transform[] points = pathContainer.waypoints;
-            for (int i = 1; i < points.Length; i++)
+            for (int i = 1; ; i++)
             {
                 Vector3 from = points[i - 1].position, to = points[i].position;
                 float segment = Vector3.Distance(from, to);
                 if (distance <= segment || i == points.Length - 1)
-                {
-                    Vector3 direction = to - from;
-                    transform.position = from + direction * (segment > 0 ? distance / segment : 0);
-                    transform.rotation = Quaternion.Euler(0, System.MathF.Atan2(direction.x, direction.z) * 180f / System.MathF.PI, 0);
-                    return;
-                }
+                    return from + (to - from) * (segment > 0 ? distance / segment : 0);
                 distance -= segment;
             }
         }
