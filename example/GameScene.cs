@@ -179,8 +179,12 @@ namespace ParkingExample
             };
             Scene.Add<TrafficSpawnner>(Scene.Obj("TrafficSpawnner"), "_pathList", paths, "_preafabList", new List<GameObject> { prefab });
             Scene.readouts.Add(() => string.Join("\n", Engine.sceneObjects.Where(o => o.activeInHierarchy && o.GetComponent<TrafficItem>() != null)
-                .Select(o => string.Format("traffic {0} on {1} at {2} wheel {3:0} steer {4:0}", o.name, o.GetComponent<SWS.splineMove>().pathContainer.name,
-                    o.transform.position, o.transform.GetChild(0).localRotation.eulerAngles.x, o.transform.GetChild(0).localRotation.eulerAngles.y))));
+                .Select(o =>
+                {
+                    Quaternion rear = o.transform.GetChild(2).localRotation, steer = o.transform.GetChild(0).localRotation * Quaternion.Inverse(rear);
+                    return string.Format("traffic {0} on {1} at {2} yaw {3:0} wheel {4:0} steer {5:0}", o.name, o.GetComponent<SWS.splineMove>().pathContainer.name,
+                        o.transform.position, o.transform.rotation.eulerAngles.y, (System.MathF.Atan2(rear.x, rear.w) * 360 / System.MathF.PI + 360) % 360, (steer.eulerAngles.y + 180) % 360 - 180);
+                })));
         }
 
         /// <summary>A closed rectangle of waypoints, width by depth from its corner.</summary>
