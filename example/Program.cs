@@ -13,7 +13,7 @@ namespace ParkingExample
     {
         public static void Main()
         {
-            string prefs = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.LocalApplicationData), "ParkingGame", "playerprefs.txt");
+            string prefs = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.LocalApplicationData, Environment.SpecialFolderOption.Create), "ParkingGame", "playerprefs.txt");
             var host = new Host(prefs);
             var lines = new BlockingCollection<string>();
             new Thread(() =>
