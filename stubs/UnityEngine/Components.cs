@@ -92,6 +92,5 @@ namespace UnityEngine
         }
 
         public GameObject gameObject { get; }
-        public Collider collider => gameObject.GetComponent<Collider>();
     }
 }
