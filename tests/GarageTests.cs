@@ -53,7 +53,7 @@ namespace ParkingTests
         public void EachVideoCountsDownAndTheLastUnlocks()
         {
             Assert.Contains("WATCH  1  MORE", Run("wait 0.7", "click Next", "click WatchVideo", "show"));
-            Assert.Contains("text Price: OWNED", Run("click WatchVideo", "show"));
+            Has(Run("click WatchVideo", "show"), "text Price: OWNED", "text Coins: 0");
             Assert.True(SaveSystem.IsVehicleUnlocked(1) && SaveSystem.IsLevelUnlocked(9));
         }
 

@@ -130,7 +130,9 @@ namespace ParkingGame
             // Only a stored count of exactly 0 unlocks the vehicle.
             if (SaveSystem.GetUnlockVehicleVideo(CameraVehicles.currentView) == 0)
             {
-                DoUnlockVehicleClick();
+                // The videos pay for the vehicle, so no points are deducted.
+                UnlockVehicle.Unlock_Vehicle(CameraVehicles.currentView, 0);
+                Dialogs.CloseAllDialogs();
                 RefreshUI();
             }
             else
