@@ -75,6 +75,10 @@ namespace ParkingTests
             Assert.DoesNotContain("dialog", closing);
             Assert.Contains("DialogsHolder alpha 0.77", closing);
             Assert.Contains("DialogsHolder off", Run("wait 0.6", "show"));
+
+            // Reopened during the fade-out, the dialog and its backdrop stay.
+            string reopened = Run("click Unlock", "key escape", "click Unlock", "wait 0.8", "show");
+            Has(reopened, "dialog NotEnoughPointsDialog", "DialogsHolder alpha 0.80");
         }
 
         [Fact]

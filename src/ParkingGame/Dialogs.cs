@@ -101,11 +101,13 @@ namespace ParkingGame
 
         private void ShowDialogsHolder()
         {
-            // Fade-in starts only when the holder is inactive, so stacking a second dialog does
-            // not fade again.
-            if (!dialogsHolder.activeInHierarchy)
+            // Fade-in starts only when the holder is inactive or fading out, so stacking a second
+            // dialog does not fade again, and one opened during the fade-out stays shown.
+            if (!dialogsHolder.activeInHierarchy || canFadeOut)
             {
                 dialogsHolderImage.color = transparentColor;
+                canFadeOut = false;
+                timePassed = 0;
                 canFadeIn = true;
                 dialogsHolder.SetActive(true);
             }
