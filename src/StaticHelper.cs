@@ -30,6 +30,7 @@ public class StaticHelper : MonoBehaviour
         if (instance != null && instance != this)
         {
             Destroy(gameObject);
+            return;
         }
         instance = this;
     }

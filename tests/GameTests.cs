@@ -2,6 +2,7 @@ using System;
 using System.IO;
 using System.Text.RegularExpressions;
 using ParkingExample;
+using ParkingGame;
 using UnityEngine.Advertisements;
 using Xunit;
 
@@ -27,6 +28,19 @@ namespace ParkingTests
             Assert.Contains("level 7 target 00:00:04 points 300, steering accelerometer True wheel False", game);
             Assert.Contains("car Car2 at (7.00, 0.00, 0.00) speed 0 free", game);
             Assert.Contains("checkpoints Checkpoint1 Checkpoint2,", game);
+
+            Run("click Pause", "click Garage", "wait 0.2", "choose Steering 2", "click Play", "wait 0.1", "click Level3", "wait 0.3");
+            Assert.Contains("steering accelerometer False wheel True", Run("show"));
+        }
+
+        [Fact]
+        public void ASecondVehicleSelectionLeavesTheFirstInCharge()
+        {
+            PlayLevel(0);
+            VehicleSelection first = VehicleSelection.instance;
+            UnityEngine.Object.Instantiate(first.gameObject);
+            Run("wait 0.1");
+            Assert.Same(first, VehicleSelection.instance);
         }
 
         [Fact]

@@ -12,6 +12,7 @@ namespace ParkingGame
             if (instance != null && instance != this)
             {
                 Destroy(gameObject);
+                return;
             }
             instance = this;
         }

@@ -56,6 +56,7 @@ namespace ParkingGame
             if (instance != null && instance != this)
             {
                 Destroy(gameObject);
+                return;
             }
 
             instance = this;

@@ -17,6 +17,7 @@ namespace ParkingGame
             if (instance != null && instance != this)
             {
                 Destroy(gameObject);
+                return;
             }
             instance = this;
         }

@@ -16,6 +16,7 @@ namespace ParkingGame
             if (instance != null && instance != this)
             {
                 Destroy(gameObject);
+                return;
             }
             instance = this;
         }
@@ -41,7 +42,6 @@ namespace ParkingGame
             mainCamera.target = vehicles[SaveSystem.GetSelectedVehicle()].transform;
 
             // Steering codes: 1 is accelerometer, 0 is default, any other value is steering wheel.
-            // The wheel branch leaves the accelerometer flag as it was.
             if (SaveSystem.GetSteering() == 1) // Accelerometer
             {
                 RCC_Settings.Instance.useSteeringWheelForSteering = false;
@@ -54,6 +54,7 @@ namespace ParkingGame
             }
             else // Steering Wheel
             {
+                RCC_Settings.Instance.useAccelerometerForSteering = false;
                 RCC_Settings.Instance.useSteeringWheelForSteering = true;
             }
 
