@@ -19,7 +19,7 @@ public class StaticHelper : MonoBehaviour
     public int pointsWon;
     public int pointsToDouble;
     public int currentPrice;
-    // GameTimer only ever lowers the stars to 2 or 1.
+    // GameTimer sets the stars from the elapsed time: 3, 2 or 1.
     public int starsAwarded = 3;
     public TimeSpan targetTime;
     public TimeSpan yourTime;

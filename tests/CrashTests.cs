@@ -64,6 +64,17 @@ namespace ParkingTests
         }
 
         [Fact]
+        public void RewoundBackUnderTheTargetTheParkingEarnsThreeStars()
+        {
+            PlayLevel(0);
+            Run("press Gas", "drive 20", "wait 0.3", "enter Checkpoint1 Player", "enter Checkpoint2 Player", "enter Checkpoint3 Player",
+                "wait 3.3", "hit TrafficItem0", "wait 0.1", "click RewindTime", "wait 3.5", "press Gas", "wait 0.2");
+            string done = Run("enter FrontZone FrontCarZone", "enter RearZone RearCarZone", "wait 0.1", "show");
+            Assert.Contains("text LevelPoints: 200", done);
+            Assert.Contains("stars shown 3", done);
+        }
+
+        [Fact]
         public void RewindWithNothingRecordedJustFreesTheCar()
         {
             PlayLevel(0);

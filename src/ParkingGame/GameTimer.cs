@@ -82,6 +82,7 @@ namespace ParkingGame
                     if(compareStatus == -1 || compareStatus == 0)
                     {
                         stars.text = "3";
+                        StaticHelper.instance.starsAwarded = 3;
                     }
                     else
                     {
