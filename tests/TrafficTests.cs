@@ -1,5 +1,6 @@
 using System.Linq;
 using System.Text.RegularExpressions;
+using UnityEngine;
 using Xunit;
 
 namespace ParkingTests
@@ -72,6 +73,12 @@ namespace ParkingTests
             Assert.Equal(80, Angle("wait 1", "show"));
             Assert.InRange(Angle("leave GateBarrier Player", "wait 0.8", "show"), 34, 44);
             Assert.Equal(0, Angle("wait 1.2", "show"));
+
+            // At 24 fps a step is over 2 degrees, so the last one passes level: it still stops there.
+            Run("enter GateBarrier Player", "wait 2", "leave GateBarrier Player");
+            for (int i = 0; i < 60; i++)
+                Engine.Frame(1f / 24);
+            Assert.Equal(0, Angle("show"));
         }
     }
 }

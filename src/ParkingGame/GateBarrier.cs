@@ -88,8 +88,9 @@ namespace ParkingGame
                 {
                     if (_gateBarrier.transform.localRotation.eulerAngles.x >= 0f)
                     {
-                        // Within 1° of level, the barrier snaps to exactly 0.
-                        if (_gateBarrier.transform.localRotation.eulerAngles.x < 1f)
+                        // Once x wraps from 360 past level (it reads 0–90 there), the barrier
+                        // snaps to exactly 0, however far the last frame's step overshot.
+                        if (_gateBarrier.transform.localRotation.eulerAngles.x < 90f)
                         {
                             _gateBarrier.transform.localRotation = Quaternion.Euler(new Vector3(0, 0, 0));
                             _gateBarrierStateState = GateBarrierState.Down;
@@ -108,7 +109,7 @@ namespace ParkingGame
                 {
                     if (_gateBarrier.transform.localRotation.eulerAngles.x >= 0f)
                     {
-                        if (_gateBarrier.transform.localRotation.eulerAngles.x < 1f)
+                        if (_gateBarrier.transform.localRotation.eulerAngles.x < 90f)
                         {
                             // The inverted variant stops here without snapping to 0.
                             _gateBarrierStateState = GateBarrierState.Down;

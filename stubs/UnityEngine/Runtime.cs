@@ -14,8 +14,8 @@ namespace UnityEngine
     {
         public static float timeScale = 1f;
 
-        /// <summary>Caps one frame's step, as Unity's maximumDeltaTime setting does.</summary>
-        public static float maximumDeltaTime = 0.02f;
+        /// <summary>Caps one frame's step, as Unity's maximumDeltaTime setting does (a third of a second by default).</summary>
+        public static float maximumDeltaTime = 1f / 3;
 
         public static float deltaTime { get; internal set; }
         public static float time { get; internal set; }
