@@ -54,6 +54,7 @@ public class HouseIcon : MonoBehaviour
             // A failed download hides the whole button.
             gameObject.SetActive(false);
         }
+        www.Dispose();
     }
 
     public void ShowIcon()

@@ -84,6 +84,7 @@ namespace ParkingGame
                 catch
                 { }
             }
+            www.Dispose();
         }
 
         public void Click()
@@ -94,10 +95,11 @@ namespace ParkingGame
 
         public void ShowAd(bool forceShow = false)
         {
-            if (RemoteSettings.showHouseAd == 1)
+            // forceShow (the exit ad) passes the switch and the cap.
+            if (forceShow || RemoteSettings.showHouseAd == 1)
             {
                 // The counter rises only when the ad is actually shown, so failed attempts do not
-                // use up the cap. forceShow (the exit ad) passes the cap.
+                // use up the cap.
                 if(forceShow || RemoteSettings.houseAdShowTimesCounter < RemoteSettings.houseAdShowTimesMax)
                 {
                     if (isReady)
@@ -106,6 +108,7 @@ namespace ParkingGame
 
                         image.SetActive(true);
                         image.GetComponent<Image>().sprite = RemoteSettings.houseAd;
+                        image.GetComponent<Button>().onClick.RemoveAllListeners();
                         image.GetComponent<Button>().onClick.AddListener(() => { Click(); });
 
                         // Replaces any open dialogs with the ad dialog.

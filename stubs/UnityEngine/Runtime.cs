@@ -126,16 +126,18 @@ namespace UnityEngine
     }
 
     /// <summary>A GET through .NET's HttpClient, which follows the http_proxy setting.</summary>
-    public class WWW
+    public class WWW : IDisposable
     {
+        private readonly HttpClient client = new HttpClient { Timeout = TimeSpan.FromSeconds(10) };
         private readonly Task<byte[]> request;
         private Texture2D _texture;
 
         public WWW(string url)
         {
-            var client = new HttpClient { Timeout = TimeSpan.FromSeconds(10) };
             request = client.GetByteArrayAsync(url);
         }
+
+        public void Dispose() => client.Dispose();
 
         public bool isDone => request.IsCompleted;
 
