@@ -317,7 +317,7 @@ namespace ParkingGame
         {
             if (currentCameraView != 2)
             {
-                currentCameraView = 0;
+                currentCameraView = 2;
                 goToBackCamera = true;
                 _isDisableTop = true;
                 _isEnableTop = false;
@@ -348,8 +348,12 @@ namespace ParkingGame
             _carCamera.gameObject.SetActive(false);
         }
 
+        /// <summary>
+        /// Another view was chosen, so a back turn still under way no longer hands off.
+        /// </summary>
         public void ShowOrbitCamera()
         {
+            goToBackCamera = false;
             ShowCamera();
         }
 
