@@ -17,6 +17,6 @@ public class UI_YourTime : MonoBehaviour
             "{0:00}:{1:00}:{2:00}",
             StaticHelper.instance.yourTime.Minutes,
             StaticHelper.instance.yourTime.Seconds,
-            (StaticHelper.instance.yourTime.Milliseconds / 10f)));
+            (StaticHelper.instance.yourTime.Milliseconds / 10)));
     }
 }

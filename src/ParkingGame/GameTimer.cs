@@ -70,7 +70,7 @@ namespace ParkingGame
             {
                 var time = DateTime.Now - _startTime;
                 // The third field shows hundredths of a second, so 340 ms shows as 34.
-                _timerText.text = string.Format("{0:00}:{1:00}:{2:00}", time.Minutes, time.Seconds, time.Milliseconds / 10f);
+                _timerText.text = string.Format("{0:00}:{1:00}:{2:00}", time.Minutes, time.Seconds, time.Milliseconds / 10);
                 _stopTime = time;
 
                 if (doCompare)
@@ -134,7 +134,7 @@ namespace ParkingGame
         /// </summary>
         public void UpdateTimer(TimeSpan timer)
         {
-            _timerText.text = string.Format("{0:00}:{1:00}:{2:00}", timer.Minutes, timer.Seconds, timer.Milliseconds / 10f);
+            _timerText.text = string.Format("{0:00}:{1:00}:{2:00}", timer.Minutes, timer.Seconds, timer.Milliseconds / 10);
             _lastTime = timer;
         }
 

@@ -18,7 +18,7 @@ namespace ParkingGame
                 "{0:00}:{1:00}:{2:00}",
                 StaticHelper.instance.targetTime.Minutes,
                 StaticHelper.instance.targetTime.Seconds,
-                (StaticHelper.instance.targetTime.Milliseconds / 10f));
+                (StaticHelper.instance.targetTime.Milliseconds / 10));
         }
     }
 
