@@ -12,7 +12,7 @@ namespace ParkingGame
         Transform _gateBarrier;
         public bool invertDirection;
 
-        private GateBarrierState _gateBarrierStateState;
+        private GateBarrierState _gateBarrierState;
 
         [SerializeField]
         private float _gateBarrierAngle = 80f;
@@ -26,13 +26,13 @@ namespace ParkingGame
 
         private void OnTriggerEnter(Collider other)
         {
-            _gateBarrierStateState = GateBarrierState.MoveUp;
+            _gateBarrierState = GateBarrierState.MoveUp;
             Debug.Log("Gate Barrier Trigger");
         }
 
         private void OnTriggerExit(Collider other)
         {
-            _gateBarrierStateState = GateBarrierState.MoveDown;
+            _gateBarrierState = GateBarrierState.MoveDown;
         }
 
         private void Update()
@@ -48,7 +48,7 @@ namespace ParkingGame
 
         private void GateBarrierAnimate()
         {
-            if (_gateBarrierStateState == GateBarrierState.MoveUp)
+            if (_gateBarrierState == GateBarrierState.MoveUp)
             {
                 if (!invertDirection)
                 {
@@ -64,7 +64,7 @@ namespace ParkingGame
                     {
                         // Snapping to exactly -angle removes the last frame's overshoot.
                         _gateBarrier.transform.localRotation = Quaternion.Euler(new Vector3(-_gateBarrierAngle, 0, 0));
-                        _gateBarrierStateState = GateBarrierState.Up;
+                        _gateBarrierState = GateBarrierState.Up;
                     }
                 }
                 else
@@ -77,12 +77,12 @@ namespace ParkingGame
                     {
                         // The inverted variant stops without snapping, so up to one frame's step
                         // of overshoot remains.
-                        _gateBarrierStateState = GateBarrierState.Up;
+                        _gateBarrierState = GateBarrierState.Up;
                     }
                     Debug.Log("Angle: " + _gateBarrier.transform.localRotation.eulerAngles.x);
                 }
             }
-            else if (_gateBarrierStateState == GateBarrierState.MoveDown)
+            else if (_gateBarrierState == GateBarrierState.MoveDown)
             {
                 if (!invertDirection)
                 {
@@ -93,7 +93,7 @@ namespace ParkingGame
                         if (_gateBarrier.transform.localRotation.eulerAngles.x < 90f)
                         {
                             _gateBarrier.transform.localRotation = Quaternion.Euler(new Vector3(0, 0, 0));
-                            _gateBarrierStateState = GateBarrierState.Down;
+                            _gateBarrierState = GateBarrierState.Down;
                         }
                         else
                         {
@@ -112,7 +112,7 @@ namespace ParkingGame
                         if (_gateBarrier.transform.localRotation.eulerAngles.x < 90f)
                         {
                             // The inverted variant stops here without snapping to 0.
-                            _gateBarrierStateState = GateBarrierState.Down;
+                            _gateBarrierState = GateBarrierState.Down;
                         }
                         else
                         {
