@@ -38,7 +38,7 @@ namespace ParkingGame
                 var t = CreateSplineMove(path, 0);
                 _splineMoves[i].Add(t);
 
-                int pathIndex = i; // NOTE: Var i is of loop access - it is wrong want to be pathIndex in this context
+                int pathIndex = i; // A copy, because the callback would otherwise read the loop's later i.
 
                 t.GetComponent<MonoBehaviorCallback>().SetStartCallback(()=>InitPath(pathIndex));
                 i++;
@@ -69,13 +69,13 @@ namespace ParkingGame
 
             // The tween duration serves as path length. Example: 20 / 1.5 gives 13 cars, capped to
             // 12 by the default _traffic.
-            float lenght = _splineMoves[index][0].tween.Duration(true);
+            float length = _splineMoves[index][0].tween.Duration(true);
 
-            int traficOnPath = (int)(lenght / _vehicleSize);
-            traficOnPath = Mathf.Min(traficOnPath, _traffic);
+            int trafficOnPath = (int)(length / _vehicleSize);
+            trafficOnPath = Mathf.Min(trafficOnPath, _traffic);
 
             // The count includes the car already on the path, so only count - 1 more are created.
-            for (int i = 0; i < traficOnPath - 1; i++)
+            for (int i = 0; i < trafficOnPath - 1; i++)
             {
                 _splineMoves[index].Add(CreateSplineMove(_pathList[index], i + 1));
             }
@@ -83,8 +83,8 @@ namespace ParkingGame
             // Leftover length becomes random extra gaps. Example: 20 - 12 * 1.5 = 2, so each gap
             // is up to 2 / 11 ≈ 0.18. With one car the divisor is zero, but no gap is used after
             // the only car.
-            float lastSpaceSpace = lenght - traficOnPath * _vehicleSize;
-            float perVehicleSpace = lastSpaceSpace / (traficOnPath - 1);
+            float leftoverLength = length - trafficOnPath * _vehicleSize;
+            float perVehicleSpace = leftoverLength / (trafficOnPath - 1);
 
             float nextPosition = 0;
             int j = 0;
