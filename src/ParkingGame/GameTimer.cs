@@ -140,8 +140,7 @@ namespace ParkingGame
 
         public TimeSpan GetCurrentTime()
         {
-            var currentTime = DateTime.Now - _startTime;
-            return currentTime;
+            return DateTime.Now - _startTime;
         }
 
         public void StartTimer()

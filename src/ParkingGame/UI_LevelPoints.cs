@@ -30,8 +30,7 @@ namespace ParkingGame
             UI_DoubleCash.instance.Refresh();
 
             // Полученные очки переносим на показатель
-            int pointDifference = 0;
-            pointDifference = StaticHelper.instance.pointsWon - SaveSystem.GetLevelPointsWon(StaticHelper.instance.currentLevel);
+            int pointDifference = StaticHelper.instance.pointsWon - SaveSystem.GetLevelPointsWon(StaticHelper.instance.currentLevel);
             // The saved value is overwritten with this run, even when it is lower.
             SaveSystem.SetLevelPointsWon(StaticHelper.instance.currentLevel, StaticHelper.instance.pointsWon);
 
