@@ -8,10 +8,10 @@ public class LoadStart : MonoBehaviour
 
     void Start()
     {
-        StartCoroutine(Example());
+        StartCoroutine(LoadGarage());
     }
 
-    IEnumerator Example()
+    IEnumerator LoadGarage()
     {
         // WaitForSeconds uses scaled time, so with timeScale at 0 the Garage scene never loads.
         yield return new WaitForSeconds(0.5f);
