@@ -47,7 +47,7 @@ namespace ParkingGame
                 RCC_Settings.Instance.useSteeringWheelForSteering = false;
                 RCC_Settings.Instance.useAccelerometerForSteering = true;
             }
-            else if (SaveSystem.GetSteering() == 0) // Default
+            else if (SaveSystem.GetSteering() == (int)SteeringType.Default)
             {
                 RCC_Settings.Instance.useAccelerometerForSteering = false;
                 RCC_Settings.Instance.useSteeringWheelForSteering = false;
