@@ -7,7 +7,7 @@ public class TotalPassedLevels : MonoBehaviour
     private int vehicle;
     private int i;
     private int end;
-    private int unlockedLevels;
+    private int passedLevels;
     private int index;
     private Text text;
 
@@ -31,7 +31,7 @@ public class TotalPassedLevels : MonoBehaviour
 
     public void GetUnlockedLevels(int vehicle = 0)
     {
-        unlockedLevels = 0;
+        passedLevels = 0;
         
         // Vehicle v owns levels 5v to 5v+4, so vehicle 2 counts levels 10–14. The result ranges
         // from 0 to 5.
@@ -43,12 +43,12 @@ public class TotalPassedLevels : MonoBehaviour
         {
             if (SaveSystem.GetLevelCompleted(i))
             {
-                unlockedLevels += 1;
+                passedLevels += 1;
             }
 
             --i;
         }
 
-        text.text = string.Empty + unlockedLevels;
+        text.text = string.Empty + passedLevels;
     }
 }
